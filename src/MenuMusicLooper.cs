@@ -9,11 +9,10 @@ public class MenuMusicLooper : MonoBehaviour
     {
         GameObject[] bgMusic = GameObject.FindGameObjectsWithTag("BGMenu");
 
-        // With more than one present, the first one found by tag is destroyed, which need not be
-        // the newcomer.
+        // With more than one present, this newcomer goes and the one kept alive plays on.
         if(bgMusic.Length > 1)
         {
-            Destroy(GameObject.FindGameObjectWithTag("BGMenu"));
+            Destroy(gameObject);
         }
         else
         {

@@ -349,19 +349,18 @@ public class OrgeScript : MonoBehaviour
                 // Reward and achievements depend on the build index of the scene.
                 int level = SceneManager.GetActiveScene().buildIndex;
 
-                // Writes stat gains from saved values plus the enemy's health, then hides the
-                // combat UI; execution then reaches the level != 5 block, which reads the saved
-                // values again and adds the gains once more.
+                // Writes the player's stat gains from saved values, then hides the combat UI and lets
+                // the exploration go on, as PlayerScript.enemyDeath does.
                 if (level == 4)
                 {
-                    minDamage = PlayerPrefs.GetInt("MinDamage");
-                    maxDamage = PlayerPrefs.GetInt("MaxDamage");
-                    defValue = PlayerPrefs.GetInt("DefenseValue");
+                    ps.minDamage = PlayerPrefs.GetInt("MinDamage");
+                    ps.maxDamage = PlayerPrefs.GetInt("MaxDamage");
+                    ps.defValue = PlayerPrefs.GetInt("DefenseValue");
 
-                    PlayerPrefs.SetInt("CurrentHealth", currentHealth + 10);
-                    PlayerPrefs.SetInt("MinDamage", minDamage + 2);
-                    PlayerPrefs.SetInt("MaxDamage", maxDamage + 2);
-                    PlayerPrefs.SetInt("DefenseValue", defValue + 1);
+                    PlayerPrefs.SetInt("CurrentHealth", ps.currentHealth + 10);
+                    PlayerPrefs.SetInt("MinDamage", ps.minDamage + 2);
+                    PlayerPrefs.SetInt("MaxDamage", ps.maxDamage + 2);
+                    PlayerPrefs.SetInt("DefenseValue", ps.defValue + 1);
 
                     gm.dankBar.SetActive(false);
                     gm.playerDamage.enabled = false;
@@ -379,7 +378,7 @@ public class OrgeScript : MonoBehaviour
 
                 // Raises saved stats for the next level: health is the player's remaining health
                 // plus 10, damage +2, defense +1.
-                if (level != 5)
+                else if (level != 5)
                 {
                     ps.minDamage = PlayerPrefs.GetInt("MinDamage");
                     ps.maxDamage = PlayerPrefs.GetInt("MaxDamage");

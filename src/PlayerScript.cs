@@ -936,8 +936,8 @@ public class PlayerScript : MonoBehaviour
                 os.minDamage -= 3;
                 os.maxDamage -= 4;
                 os.defValue -= 5;
-                os.minHeal -= 10;
-                os.maxHeal -= 15;
+                os.minHeal -= 8;
+                os.maxHeal -= 13;
             }
         }
 
