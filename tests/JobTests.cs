@@ -52,6 +52,9 @@ public class JobTests : Session
         Assert.Equal(-20, level);
         Assert.Equal(-20, PlayerPrefs.GetFloat("musicVolume"));
         Assert.Equal(new Color32(255, 0, 0, 255), (Color32)Find<GyroscopeChecker>().gyroText.color);
+        PlayerPrefs.SetInt("Gyroscope", 1);
+        Play("wait 0.1");
+        Assert.Equal(new Color32(0, 255, 0, 255), (Color32)Find<GyroscopeChecker>().gyroText.color);
 
         var text = Find<VibrationCheck>().vibText;
         Assert.Equal(new Color32(255, 0, 0, 255), (Color32)text.color);
