@@ -11,12 +11,10 @@ namespace TouchScript
         public enum GestureState
         {
             Idle,
-            Possible,
             Began,
             Changed,
             Ended,
             Cancelled,
-            Failed,
             Recognized = Ended
         }
 

@@ -53,28 +53,23 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Keeps the parameters it is given; events maps a trigger to the method that its clip's animation event calls.
+    /// events maps a trigger to the method that its clip's animation event calls.
     /// </summary>
     public class Animator : Behaviour
     {
-        readonly HashSet<string> triggers = new HashSet<string>();
-        readonly Dictionary<string, int> integers = new Dictionary<string, int>();
         public readonly Dictionary<string, string> events = new Dictionary<string, string>();
 
         public void SetTrigger(string name)
         {
-            triggers.Add(name);
             if (events.TryGetValue(name, out var method)) gameObject.SendMessage(method);
         }
 
         public void ResetTrigger(string name)
         {
-            triggers.Remove(name);
         }
 
         public void SetInteger(string name, int value)
         {
-            integers[name] = value;
         }
     }
 
