@@ -1,6 +1,7 @@
 // Stand-in for Unity's built-in components (UnityEngine, UnityEngine.UI, UnityEngine.Audio): UI, audio, animation and rendering state, with no sound or art.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace UnityEngine
 {
@@ -121,6 +122,7 @@ namespace UnityEngine.Audio
         public bool SetFloat(string name, float value)
         {
             levels[name] = value;
+            Console.WriteLine("[mixer] " + name + " " + value.ToString(CultureInfo.InvariantCulture));
             return true;
         }
 

@@ -348,6 +348,8 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            // Destroys from the input between frames belong to the frame that ended, as in Unity they precede a load.
+            Flush();
             if (pending >= 0) Load();
             frame++;
             Time.deltaTime = Time.timeScale / 60f;

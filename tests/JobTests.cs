@@ -2,6 +2,7 @@ using System.IO;
 using TouchScript.Behaviors.Cursors;
 using TouchScript.Examples.Checkers;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 using Xunit;
 
@@ -13,8 +14,12 @@ public class JobTests : Session
     [Fact]
     public void NewGameStartsLevelOneWithTheStartingStats()
     {
+        // With no save, LoadGame brings the menu back, and its music controller with it.
+        Play("click LevelTransition.PlayGame", "click LevelTransition.LoadGame", "wait 0.1");
+        Assert.Equal("MainMenu", Scene);
         Play("click LevelTransition.PlayGame");
         Assert.True(Find<LevelTransition>().PlayPanel.activeSelf);
+        Assert.Equal(2, Count("[sound] btnClick"));
 
         Play("click LevelTransition.NewGame", "wait 0.1");
 
@@ -46,15 +51,18 @@ public class JobTests : Session
     [Fact]
     public void SettingsStoreAndApplyTheVolumesAndSwitchVibration()
     {
-        Play("click MenuButtonController.Settings", "wait 0.1", "slide MusicVolume -20", "wait 0.1");
+        Play("click MenuButtonController.Settings", "wait 0.1", "slide MasterVolume -10", "slide MusicVolume -20", "slide SfxVolume -30", "wait 0.1");
         var settings = Find<VolumeSliderController>();
-        settings.audioMixer.GetFloat("musicVolume", out var level);
-        Assert.Equal(-20, level);
+        (float, float, float) Levels(AudioMixer mixer)
+        {
+            mixer.GetFloat("masterVolume", out var master);
+            mixer.GetFloat("musicVolume", out var music);
+            mixer.GetFloat("sfxVolume", out var sfx);
+            return (master, music, sfx);
+        }
+        Assert.Equal((-10f, -20f, -30f), Levels(settings.audioMixer));
         Assert.Equal(-20, PlayerPrefs.GetFloat("musicVolume"));
         Assert.Equal(new Color32(255, 0, 0, 255), (Color32)Find<GyroscopeChecker>().gyroText.color);
-        PlayerPrefs.SetInt("Gyroscope", 1);
-        Play("wait 0.1");
-        Assert.Equal(new Color32(0, 255, 0, 255), (Color32)Find<GyroscopeChecker>().gyroText.color);
 
         var text = Find<VibrationCheck>().vibText;
         Assert.Equal(new Color32(255, 0, 0, 255), (Color32)text.color);
@@ -67,16 +75,17 @@ public class JobTests : Session
 
         Play("click VolumeSliderController.resetDefault", "wait 0.1");
         Assert.Equal(1, settings.musicSlider.value);
-        settings.audioMixer.GetFloat("masterVolume", out level);
-        Assert.Equal(1, level);
+        Assert.Equal((1f, 1f, 1f), Levels(settings.audioMixer));
         Assert.Equal(1, PlayerPrefs.GetInt("Vibration"));
 
+        // A start on a device with a gyroscope, as --gyro makes it, reapplies the stored volumes and shows the gyroscope green.
         Play("slide SfxVolume -30", "wait 0.1");
+        SystemInfo.supportsGyroscope = true;
         Scenes.Install();
-        Find<MusicController>().audioMixer.GetFloat("sfxVolume", out level);
-        Assert.Equal(-30, level);
+        Assert.Equal((1f, 1f, -30f), Levels(Find<MusicController>().audioMixer));
         Play("click MenuButtonController.Settings", "wait 0.1");
         Assert.Equal(-30, Find<VolumeSliderController>().sfxSlider.value);
+        Assert.Equal(new Color32(0, 255, 0, 255), (Color32)Find<GyroscopeChecker>().gyroText.color);
     }
 
     [Theory]
@@ -92,7 +101,7 @@ public class JobTests : Session
         Ogre.maxHealth = Ogre.currentHealth = 500;
 
         Play("click GameManager." + tab);
-        Assert.True(Manager.combatTab.activeSelf);
+        Assert.True((tab == "Attack" ? Manager.attackTab : tab == "Defence" ? Manager.defenseTab : Manager.skillsTab).activeSelf);
         Play("tap " + skill);
         Assert.False(Manager.combatTab.activeSelf);
         Assert.True(Manager.enemyTab.activeSelf);
@@ -124,8 +133,9 @@ public class JobTests : Session
     {
         NewGame("Level3");
         Ogre.maxHealth = Ogre.currentHealth = 500;
+        Player.turns = 9;
         Play("click GameManager.Skills", "tap Ultimate");
-        Assert.Equal("Can only be played from turn 10. Turns remaining: 9", Manager.cdText.text);
+        Assert.Equal("Can only be played from turn 10. Turns remaining: 1", Manager.cdText.text);
         Assert.Equal(0, Player.ultiCD);
 
         Player.turns = 10;
@@ -217,7 +227,7 @@ public class JobTests : Session
         var camera = Find<CameraController>().transform;
         Assert.False(Manager.combatTab.activeSelf);
         Play("tap Chest", "tap Chest", "wait 2");
-        Assert.Equal((70, 7, 3), (PlayerPrefs.GetInt("MaxHealth"), PlayerPrefs.GetInt("MinDamage"), PlayerPrefs.GetInt("DefenseValue")));
+        Assert.Equal((70, 70, 7, 9, 3), (PlayerPrefs.GetInt("MaxHealth"), PlayerPrefs.GetInt("CurrentHealth"), PlayerPrefs.GetInt("MinDamage"), PlayerPrefs.GetInt("MaxDamage"), PlayerPrefs.GetInt("DefenseValue")));
         Assert.Null(GameObject.Find("Chest"));
 
         Play("tilt 0.5 0 -1", "wait 1");

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -97,11 +98,14 @@ public class RuleTests : Session
 
         Player.stunCD = 2;
         Player.tauntCD = Player.riposteCD = Player.healCD = Player.ultiCD = 1;
+        Ogre.enemyHealCD = 3;
+        Ogre.heavyAttackCD = 1;
         Player.EndOfCombat();
         Player.EndOfCombat();
         Assert.Equal((6, 8, 2, 13, 15), (Player.minDamage, Player.maxDamage, Player.defValue, Player.minHeal, Player.maxHeal));
         Assert.False(Player.buffedBool);
         Assert.Equal((0, 0, 0, 0, 3, 0), (Player.stunCD, Player.tauntCD, Player.riposteCD, Player.healCD, Player.buffCD, Player.ultiCD));
+        Assert.Equal((1, 0), (Ogre.enemyHealCD, Ogre.heavyAttackCD));
         Assert.Equal(4, Player.turns);
 
         Ogre.currentHealth = 25;
@@ -114,27 +118,62 @@ public class RuleTests : Session
         Assert.Equal(5, Ogre.enemyEnragedCD);
     }
 
+    /// <summary>
+    /// The fields that the save file holds, by index: the player's up to 20, the ogre's from 21.
+    /// </summary>
+    static readonly string[] SavedFields =
+    {
+        "maxHealth", "currentHealth", "minDamage", "maxDamage", "minHeal", "maxHeal", "defValue", "enemyHP",
+        "stunCD", "tauntCD", "riposteCD", "healCD", "buffCD", "ultiCD", "buffed", "turns", "calculatedDamage", "buildIndex",
+        "buffedBool", "inCombat", "isCombat",
+        "currentHealth", "minDamage", "maxDamage", "defValue", "minHeal", "maxHeal", "stunnedTurns",
+        "enemyHealCD", "enemyEnraged", "enemyEnragedCD", "heavyAttackCD", "enemyEnragedBool",
+    };
+
+    static object Holder(int i)
+    {
+        return i < 21 ? Player : Ogre;
+    }
+
+    static FieldInfo Field(int i)
+    {
+        return Holder(i).GetType().GetField(SavedFields[i]);
+    }
+
+    static void Set(int i, int value)
+    {
+        Field(i).SetValue(Holder(i), Field(i).FieldType == typeof(bool) ? value == 1 : value);
+    }
+
+    static int Get(int i)
+    {
+        var value = Field(i).GetValue(Holder(i));
+        return value is bool b ? (b ? 1 : 0) : (int)value;
+    }
+
     [Fact]
     public void TheSaveFileHolds33IntsThatLoadingGameReadsBackAndAShortOrMissingFileLoadsAsZeros()
     {
         var path = Path.Combine(Application.persistentDataPath, "GameData.gd");
         Assert.Equal(new int[33], SaveLoadController.LoadPlayer());
         NewGame("Level2");
-        Player.turns = 4;
-        Player.buffCD = 2;
-        Ogre.heavyAttackCD = 5;
-        Ogre.enemyEnragedBool = true;
-        Play("click GameManager.btnPause", "click PlayerScript.Save");
+        Play("click GameManager.btnPause");
+        // Each field its own value, so one written or read at another index shows; 17 keeps the scene's build index.
+        var state = Enumerable.Range(0, 33).Select(i => i == 17 ? 2 : Field(i).FieldType == typeof(bool) ? i % 2 : i + 100).ToArray();
+        for (var i = 0; i < 33; i++) Set(i, state[i]);
+        Play("click PlayerScript.Save");
 
         var bytes = File.ReadAllBytes(path);
         Assert.Equal(132, bytes.Length);
-        var stats = Enumerable.Range(0, 33).Select(i => BitConverter.ToInt32(bytes, i * 4)).ToArray();
-        Assert.Equal((65, 2, 12, 4, 2, 55, 5, 1), (stats[0], stats[12], stats[13] + 12, stats[15], stats[17], stats[21], stats[31], stats[32]));
+        Assert.Equal(state, Enumerable.Range(0, 33).Select(i => BitConverter.ToInt32(bytes, i * 4)));
 
-        Player.turns = Player.buffCD = Ogre.heavyAttackCD = 0;
-        Ogre.enemyEnragedBool = false;
+        for (var i = 0; i < 33; i++) Set(i, state[i] == 0 ? 1 : 0);
+        Player.loadedBI = 0;
         Player.LoadingGame();
-        Assert.Equal((4, 2, 5, true), (Player.turns, Player.buffCD, Ogre.heavyAttackCD, Ogre.enemyEnragedBool));
+        // Index 16 is written and never read back; 17 comes back as loadedBI.
+        var restored = Enumerable.Range(0, 33).Where(i => i != 16 && i != 17).ToList();
+        Assert.Equal(restored.Select(i => state[i]), restored.Select(Get));
+        Assert.Equal(2, Player.loadedBI);
 
         File.WriteAllBytes(path, bytes[..128]);
         Assert.Equal(new int[33], SaveLoadController.LoadPlayer());
