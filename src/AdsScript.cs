@@ -28,6 +28,12 @@ public class AdsScript : MonoBehaviour {
         bannerView.Hide();
     }
 
+    // Each scene with this component requests its own ads, so they are released with it.
+    void OnDestroy() {
+        bannerView.Destroy();
+        interstitialView.Destroy();
+    }
+
     public void CallForAds() {
         bannerView.Show();
     }

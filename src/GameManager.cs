@@ -159,11 +159,13 @@ public class GameManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Menu does not reset Time.timeScale, so leaving from the pause panel keeps it at 0 in the
-    /// next scene.
+    /// Menu restores time and audio as Resume does, so leaving from the pause panel does not
+    /// freeze the next scene.
     /// </summary>
     public void Menu()
     {
+        Time.timeScale = 1f;
+        AudioListener.pause = false;
         adsScript.RemoveAds();
         SceneManager.LoadScene("MainMenu");
     }

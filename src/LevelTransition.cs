@@ -23,9 +23,9 @@ public class LevelTransition : MonoBehaviour {
 
         // This local hides the buildIndex field, so the field stays 0.
         int buildIndex = SceneManager.GetActiveScene().buildIndex;
-        // Build index 0 is the main menu. Defaults are reset there or for a new game, which
-        // overwrites any stats stored in PlayerPrefs.
-        if ((buildIndex == 0) || isNewGame == true)
+        // Build index 0 is the main menu. Defaults are reset there or on a new game's first level
+        // (build index 1), which overwrites any stats stored in PlayerPrefs; later levels keep them.
+        if ((buildIndex == 0) || (isNewGame == true && buildIndex == 1))
         {
             maxHealth = 65;
             minDamage = 6;

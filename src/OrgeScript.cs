@@ -330,9 +330,9 @@ public class OrgeScript : MonoBehaviour
 
                 ps.animator.SetTrigger("skill_3");
 
-                // Unlike enemy damage, the counter is not floored, so enemy defense above it
-                // yields a negative hit that raises enemy health.
+                // Floored at zero like any hit, so enemy defense above it does no damage.
                 ps.calculatedDamage -= defValue;
+                ps.CheckDamage();
 
                 gm.playerDamage.text = ps.calculatedDamage.ToString();
                 gm.playerDamage.enabled = true;

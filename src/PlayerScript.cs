@@ -127,9 +127,9 @@ public class PlayerScript : MonoBehaviour
         inCombat = false;
 
         Debug.Log("15");
-        // A new game overwrites the stats just read from PlayerPrefs with fixed starting values
-        // and stores them back, so later levels read them as the carried-over base.
-        if (LevelTransition.isNewGame) // if a new game is being worked
+        // A new game's first level overwrites the stats just read from PlayerPrefs with fixed
+        // starting values and stores them back, so later levels read them as the carried-over base.
+        if (LevelTransition.isNewGame && buildIndex == 1) // if a new game is being worked
         {
             maxHealth = 65;
             minDamage = 6;
@@ -800,8 +800,8 @@ public class PlayerScript : MonoBehaviour
 
             gm.playerDamage.color = Color.red;
 
-            // A riposte hit deals double damage, doubled again on a crit. It never goes through
-            // CheckDamage, so the damage can be negative when defence is high.
+            // A riposte hit deals double damage, doubled again on a crit, less defence and floored
+            // at zero by CheckDamage.
             calculatedDamage *= 2;
             if (playerCritical() == true)
             {
@@ -809,6 +809,7 @@ public class PlayerScript : MonoBehaviour
             }
             animator.SetTrigger("skill_3");
             calculatedDamage -= os.defValue;
+            CheckDamage();
             gm.playerDamage.text = calculatedDamage.ToString();
 
             os.currentHealth -= calculatedDamage;

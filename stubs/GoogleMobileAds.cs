@@ -50,6 +50,11 @@ namespace GoogleMobileAds.Api
         {
             Console.WriteLine("[ad] banner hidden");
         }
+
+        public void Destroy()
+        {
+            // No native view here to release.
+        }
     }
 
     /// <summary>
@@ -77,6 +82,11 @@ namespace GoogleMobileAds.Api
         {
             loaded = false;
             Console.WriteLine("[ad] interstitial shown");
+        }
+
+        public void Destroy()
+        {
+            loaded = false;
         }
     }
 }

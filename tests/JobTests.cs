@@ -168,16 +168,18 @@ public class JobTests : Session
     public void AWinOpensTheWinPanelWithRewardsAndALossTheLosePanel()
     {
         NewGame();
+        Player.currentHealth = 50;
         Ogre.currentHealth = 1;
         Ogre.stunnedTurns = 1;
         Play("click GameManager.Attack", "tap BasicAttack", "wait 2.1");
 
         Assert.True(Manager.winPanel.activeSelf && Manager.nextLevelButtons.activeSelf);
         Assert.Equal(1, Count("[ad] interstitial shown"));
-        Assert.Equal((75, 8, 10, 3), (PlayerPrefs.GetInt("CurrentHealth"), PlayerPrefs.GetInt("MinDamage"), PlayerPrefs.GetInt("MaxDamage"), PlayerPrefs.GetInt("DefenseValue")));
+        Assert.Equal((60, 8, 10, 3), (PlayerPrefs.GetInt("CurrentHealth"), PlayerPrefs.GetInt("MinDamage"), PlayerPrefs.GetInt("MaxDamage"), PlayerPrefs.GetInt("DefenseValue")));
         Assert.Contains("ACHIEVEMENT_ID_LEVEL_1", Social.unlocked);
         Play("click LevelTransition.NextLevel", "wait 0.1");
         Assert.Equal("Level2", Scene);
+        Assert.Equal((60, 8, 10, 3), (Player.currentHealth, Player.minDamage, Player.maxDamage, Player.defValue));
 
         Player.currentHealth = 1;
         Ogre.minDamage = Ogre.maxDamage = 50;
@@ -202,6 +204,7 @@ public class JobTests : Session
 
         Play("click GameManager.btnPause", "click GameManager.Menu", "wait 0.1");
         Assert.Equal("MainMenu", Scene);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
