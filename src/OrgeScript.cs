@@ -145,11 +145,11 @@ public class OrgeScript : MonoBehaviour
     /// <summary>
     /// True runs the taunted counter, false the riposte; a stunned enemy skips either.
     /// </summary>
-    public void StartCombat(bool x)
+    public void StartCombat(bool taunted)
     {
         if (stunnedTurns == 0)
         {
-            if (x == true)
+            if (taunted == true)
             {
                 StartCoroutine(TauntedAttack());
             } else
