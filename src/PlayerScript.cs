@@ -63,7 +63,7 @@ public class PlayerScript : MonoBehaviour
     public float shakeRate = 1.0f;
     public Animator animator;
     private float walkStartTime;
-    private float accelerometerUpdateInterval = 0.016666668f * 1.0f; // 1.0f / 60.0f
+    private float accelerometerUpdateInterval = 1.0f / 60.0f;
     private float lowPassKernelWidthInSeconds = 1.0f;
     private float shakeDetectionThreshold = 2.0f;
 
